@@ -231,7 +231,7 @@ public class GameControl : MonoBehaviour
         if (ModeNum != 2)
         {
             Key = Instantiate(Assets[5]);
-            Key.transform.position = new Vector3(Level.GetLength(0) / 2 , Assets[5].transform.position.x , Level.GetLength(1) / 2);
+            Key.transform.position = new Vector3(Level.GetLength(0) / 2 , Assets[5].transform.position.y , Level.GetLength(1) / 2);
             Key.GetComponent<Objects>().Game = this.gameObject;
             //instanitate portal
             if (ModLevel != 4)

@@ -17,8 +17,6 @@ public class Home : MonoBehaviour
 
     void Start()
     {
-        if (gameObject.name == "Play" && PlayerPrefs.GetString("Sound") == "yes")
-        this.GetComponent<AudioSource>().Play();
         if (this.gameObject.name == "Play")
         {
             bool flag = false;
@@ -37,6 +35,8 @@ public class Home : MonoBehaviour
                 HS[1] = 66;
                 PlayerPrefs.SetString("Sound", "yes");
             }
+            if (PlayerPrefs.GetString("Sound") == "yes")
+            this.GetComponent<AudioSource>().Play();
         }
         else if (this.gameObject.name == "Camera")
         {

@@ -75,7 +75,7 @@ public class Monsters : MonoBehaviour {
 				// otherwise; being inside 95% of the current radius kills the player.
 				if((gameObject.GetComponentInChildren<Light>().range < 4) && (Game.GetComponent<GameControl>().Player.transform.position-gameObject.transform.position).sqrMagnitude < 4*4)
 					gameObject.GetComponentInChildren<Light>().range += 0.01f;
-				else
+				else if(gameObject.GetComponentInChildren<Light>().range > 0)
 					gameObject.GetComponentInChildren<Light>().range -= 0.005f;
 				
 				if((Game.GetComponent<GameControl>().Player.transform.position-gameObject.transform.position).sqrMagnitude < gameObject.GetComponentInChildren<Light>().range*gameObject.GetComponentInChildren<Light>().range*0.95)
@@ -118,9 +118,10 @@ public class Monsters : MonoBehaviour {
 			if(Game.GetComponent<GameControl>().Level!=null && transform.position == Target)
 			{
 				// Draws random directions until Target differs from start by more than one cell,
-				// i.e. it does not step back to the previous cell; a cell with no open side except
-				// back loops here.
-				while((start - Target).sqrMagnitude <=1)
+				// i.e. it does not step back to the previous cell; in a cell with no open side except
+				// back, the way back stays after 100 draws.
+				int draws = 0;
+				while((start - Target).sqrMagnitude <=1 && draws++ < 100)
 				{
 					int i=(int)transform.position.x;
 					int j=(int)transform.position.z;

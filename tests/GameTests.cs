@@ -220,6 +220,21 @@ public class GameTests
 			Host.Frames(1);
 		}
 		Assert.NotEqual(start, follower.transform.position);
+
+		// With the player away, the follower walks the survival path to its dead end and turns back.
+		game = Play.Survival();
+		follower = Play.Find("Follower");
+		Host.Find("Canvas").SetActive(false);
+		game.Player.transform.position = new Vector3(40, 0.6f, 40);
+		game.GO = true;
+		var turned = System.Threading.Tasks.Task.Run(() =>
+		{
+			while (Play.Cell(follower) != (13, 13))
+				Host.Frames(1);
+			Host.Frames(60);
+			return Play.Cell(follower) != (13, 13);
+		});
+		Assert.True(turned.Wait(TimeSpan.FromSeconds(30)) && turned.Result);
 	}
 
 	[Fact]

@@ -77,7 +77,7 @@ public class Home : MonoBehaviour
                     // The cubes start below the view, staggered 2.5 units apart, and rise toward
                     // y=15. They are destroyed above 12, so they never actually reach their end
                     // point.
-                    GameObject go = (GameObject)Instantiate(Cube, new Vector3(Random.Range(-3f, 3f), -(j * 2.5f) - 9f, Random.Range(1f, 9f)), Quaternion.Euler(-20f, 47f, -20f));
+                    GameObject go = Instantiate(Cube, new Vector3(Random.Range(-3f, 3f), -(j * 2.5f) - 9f, Random.Range(1f, 9f)), Quaternion.Euler(-20f, 47f, -20f));
                     // Runtime clones are named "Cube(Clone)", which selects the rising-cube branch
                     // of this same script.
                     go.AddComponent<Home>();

@@ -33,7 +33,7 @@ public class PlaneCol : MonoBehaviour
 			{
 				A = new Vector4(Random.Range(0.1f,1.0f),Random.Range(0.1f,1.0f),Random.Range(0.1f,1.0f),1);
 					// The z term is either -20 or 60; clouds at -20 drift to 80, the rest to -30.
-					GameObject Cs = Instantiate(Cloud,new Vector3(Random.Range(-6.0f,41.0f),Random.Range(-24.0f,-21.0f),-20.0f+80*Random.Range(0,2)),Quaternion.identity) as GameObject;
+					GameObject Cs = Instantiate(Cloud,new Vector3(Random.Range(-6.0f,41.0f),Random.Range(-24.0f,-21.0f),-20.0f+80*Random.Range(0,2)),Quaternion.identity);
 					Cs.GetComponent<PlaneCol>().start = Cs.GetComponent<Transform>().position;
 					if(Cs.GetComponent<PlaneCol>().start.z == -20)
 						Cs.GetComponent<PlaneCol>().finish = new Vector3(Cs.GetComponent<PlaneCol>().start.x,Cs.GetComponent<PlaneCol>().start.y,80);

@@ -19,17 +19,17 @@ public class Home : MonoBehaviour
     {
         if (this.gameObject.name == "Play")
         {
-            bool flag = false;
+            bool hasScore = false;
             HS = new float[3];
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < HS.Length; i++)
             {
                 HS[i] = PlayerPrefs.GetFloat("RecSc" + i);
                 if (HS[i] > 0)
-                flag = true;
+                hasScore = true;
             }
             // If every score is zero, this is treated as a first launch: the score for mode 1 is
             // seeded with 66 and sound is turned on.
-            if (!flag)
+            if (!hasScore)
             {
                 PlayerPrefs.SetFloat("RecSc" + 1, 66);
                 HS[1] = 66;
@@ -71,18 +71,18 @@ public class Home : MonoBehaviour
             if (this.GetComponent<Camera>().backgroundColor == Target)
             {
                 Target = new Vector4(Random.Range(0.1f, 1.0f), Random.Range(0.1f, 1.0f), Random.Range(0.1f, 1.0f), 1.0f);
-                int num = Random.Range(3, 9);
-                for (int j = 0; j < num; j++)
+                int count = Random.Range(3, 9);
+                for (int j = 0; j < count; j++)
                 {
                     // The cubes start below the view, staggered 2.5 units apart, and rise toward
                     // y=15. They are destroyed above 12, so they never actually reach their end
                     // point.
-                    GameObject go = Instantiate(Cube, new Vector3(Random.Range(-3f, 3f), -(j * 2.5f) - 9f, Random.Range(1f, 9f)), Quaternion.Euler(-20f, 47f, -20f));
+                    GameObject cube = Instantiate(Cube, new Vector3(Random.Range(-3f, 3f), -(j * 2.5f) - 9f, Random.Range(1f, 9f)), Quaternion.Euler(-20f, 47f, -20f));
                     // Runtime clones are named "Cube(Clone)", which selects the rising-cube branch
                     // of this same script.
-                    go.AddComponent<Home>();
-                    go.GetComponent<Home>().Mode = Random.Range(1, 5);
-                    go.GetComponent<Renderer>().material.color = new Vector4(Random.Range(0.1f, 1.0f), Random.Range(0.1f, 1.0f), Random.Range(0.1f, 1.0f), 1.0f);
+                    cube.AddComponent<Home>();
+                    cube.GetComponent<Home>().Mode = Random.Range(1, 5);
+                    cube.GetComponent<Renderer>().material.color = new Vector4(Random.Range(0.1f, 1.0f), Random.Range(0.1f, 1.0f), Random.Range(0.1f, 1.0f), 1.0f);
                 }
             }
             else
@@ -147,21 +147,21 @@ public class Home : MonoBehaviour
         {
             // Left and Right cycle the Play object's mode through 0 to 2, wrapping around at each
             // end.
-            int num = Cube.GetComponent<Home>().Mode;
-            if (num > 0)
-            num--;
-            else if (num == 0)
-            num = 2;
-            Cube.GetComponent<Home>().Mode = num;
+            int mode = Cube.GetComponent<Home>().Mode;
+            if (mode > 0)
+            mode--;
+            else if (mode == 0)
+            mode = 2;
+            Cube.GetComponent<Home>().Mode = mode;
         }
         else if (this.gameObject.name == "Right")
         {
-            int num = Cube.GetComponent<Home>().Mode;
-            if (num < 2)
-            num++;
-            else if (num == 2)
-            num = 0;
-            Cube.GetComponent<Home>().Mode = num;
+            int mode = Cube.GetComponent<Home>().Mode;
+            if (mode < 2)
+            mode++;
+            else if (mode == 2)
+            mode = 0;
+            Cube.GetComponent<Home>().Mode = mode;
         }
         else if (this.gameObject.name == "Sound")
         {

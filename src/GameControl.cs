@@ -279,66 +279,66 @@ public class GameControl : MonoBehaviour
         x = 1;
         y = 1;
         Stack<int[]> Graph = new Stack<int[]>();
-        bool flag = true;
-        bool BR = false;
+        bool canCarve = true;
+        bool Done = false;
         Graph.Push(new int [2] {x, y});
 
-        while (BR == false)
+        while (Done == false)
         {
             x = Graph.Peek()[0];
             y = Graph.Peek()[1];
-            flag = false;
-            int go;
+            canCarve = false;
+            int direction;
             // One direction is drawn each pass. Exits that exist but were not chosen still set
-            // flag, so the same cell is retried instead of popped; it is popped only once none of
-            // its neighbours are unvisited.
-            go = Random.Range(1, 5);
+            // canCarve, so the same cell is retried instead of popped; it is popped only once none
+            // of its neighbours are unvisited.
+            direction = Random.Range(1, 5);
             if (Matr[x + 1, y] == 1 && Matr[x + 2, y] == 0)
             {
-                if (go == 1)
+                if (direction == 1)
                 {
                     Matr[x + 1, y] = 2;
                     Matr[x + 2, y] = 2;
                     Graph.Push(new int[2] { x + 2, y });
                 }
-                flag = true;
+                canCarve = true;
             }
             if (Matr[x, y + 1] == 1 && Matr[x, y + 2] == 0)
             {
-                if (go == 2)
+                if (direction == 2)
                 {
                     Matr[x, y + 1] = 2;
                     Matr[x, y + 2] = 2;
                     Graph.Push(new int[2] { x, y + 2 });
                 }
-                flag = true;
+                canCarve = true;
             }
             if (Matr[x - 1, y] == 1 && Matr[x - 2, y] == 0)
             {
-                if (go == 3)
+                if (direction == 3)
                 {   
                     Matr[x - 1, y] = 2;
                     Matr[x - 2, y] = 2;
                     Graph.Push(new int[2] { x - 2, y });
                 }
-                flag = true;
+                canCarve = true;
             }
             if (Matr[x, y - 1] == 1 && Matr[x, y - 2] == 0)
             {
-                if (go == 4)
+                if (direction == 4)
                 {
                     Matr[x, y - 1] = 2;
                     Matr[x, y - 2] = 2;
                     Graph.Push(new int[2] { x, y - 2 });
                 }
-                flag = true;
+                canCarve = true;
             }
-            if (flag == false)
+            if (canCarve == false)
             {
                 Graph.Pop();
                 if (Graph.Count == 0)
                 {
-                    BR = true;
+                    Done = true;
                 }
             }
 
@@ -371,28 +371,27 @@ public class GameControl : MonoBehaviour
                 int EmptyBlock = Random.Range(i + 1, Matr.GetLength(0) - i - 2);
                 if (EmptyBlock == i)
                 EmptyBlock += Random.Range(-1, 2);
-                int num = Random.Range(1, 9);
-                if (num < 3)
+                int side = Random.Range(1, 9);
+                if (side < 3)
                 Matr[EmptyBlock, i] = 0;
-                else if (num < 5)
+                else if (side < 5)
                 Matr[i, EmptyBlock] = 0;
-                else if (num < 7)
+                else if (side < 7)
                 Matr[Matr.GetLength(0) - i - 1, EmptyBlock] = 0;
-                else if (num < 9)
+                else if (side < 9)
                 Matr[EmptyBlock, Matr.GetLength(1) - 1 - i] = 0;
             }
         }
     }
 
     /// <summary>
-    /// Carves one unbranching path from (1,1) over the same grid as Labirint. SLab is the current
-    /// heading, which turns to the next direction only once the current one is blocked. With
-    /// SymType 2 each step is mirrored through the centre, and the portal sits at the far corner
-    /// (13,13).
+    /// Carves one unbranching path from (1,1) over the same grid as Labirint. Heading turns to the
+    /// next direction only once the current one is blocked. With SymType 2 each step is mirrored
+    /// through the centre, and the portal sits at the far corner (13,13).
     /// </summary>
     private void Symmetra(int[,] Matr)
     {
-        int SLab = 0;
+        int Heading = 0;
         int x, y;
         for (x = 1; x < Matr.GetLength(0) - 1; x++)
         {
@@ -421,15 +420,15 @@ public class GameControl : MonoBehaviour
         a = 1;
         b = 1;
         Matr[a, b] = 2;
-        bool Break = false;
-        bool flag = false;
-        SLab = 1;
-        while (Break == false)
+        bool Done = false;
+        bool canCarve = false;
+        Heading = 1;
+        while (Done == false)
         {
-            flag = false;
+            canCarve = false;
             if (Matr[a + 1, b] == 1 && Matr[a + 2, b] == 0)
             {
-                if (SLab == 1)
+                if (Heading == 1)
                 {
                     Matr[a + 1, b] = 2;
                     Matr[a + 2, b] = 2;
@@ -440,15 +439,15 @@ public class GameControl : MonoBehaviour
                     }
                     a += 2;
                 }
-                flag = true;
+                canCarve = true;
             }
             else
             {
-                SLab = 2;
+                Heading = 2;
             }
             if (Matr[a, b + 1] == 1 && Matr[a, b + 2] == 0)
             {
-                if (SLab == 2)
+                if (Heading == 2)
                 {
                     Matr[a, b + 1] = 2;
                     Matr[a, b + 2] = 2;
@@ -459,15 +458,15 @@ public class GameControl : MonoBehaviour
                     }
                     b += 2;
                 }
-                flag = true;
+                canCarve = true;
             }
             else
             {
-                SLab = 3;
+                Heading = 3;
             }
             if (Matr[a - 1, b] == 1 && Matr[a - 2, b] == 0)
             {
-                if (SLab == 3)
+                if (Heading == 3)
                 {
                     Matr[a - 1, b] = 2;
                     Matr[a - 2, b] = 2;
@@ -478,15 +477,15 @@ public class GameControl : MonoBehaviour
                     }
                     a -= 2;
                 }
-                flag = true;
+                canCarve = true;
             }
             else
             {
-                SLab = 4;
+                Heading = 4;
             }
             if (Matr[a, b - 1] == 1 && Matr[a, b - 2] == 0)
             {
-                if (SLab == 4)
+                if (Heading == 4)
                 {
                     Matr[a, b - 1] = 2;
                     Matr[a, b - 2] = 2;
@@ -497,16 +496,16 @@ public class GameControl : MonoBehaviour
                     }
                     b -= 2;
                 }
-                flag = true;
+                canCarve = true;
             }
             else
             {
-                SLab = 1;
+                Heading = 1;
             }
             // The walk stops the first time no heading has an uncarved cell two steps ahead.
-            if (flag == false)
+            if (canCarve == false)
             {
-                Break = true;
+                Done = true;
             }
 
         }
@@ -514,19 +513,19 @@ public class GameControl : MonoBehaviour
         // overwrite cells it still needs.
         if (Random.Range(1, 3) == 1)
         {
-            int[,] Tranct = new int[Matr.GetLength(0), Matr.GetLength(1)];
-            for (int i = 0; i < Tranct.GetLength(0); i++)
+            int[,] Transposed = new int[Matr.GetLength(0), Matr.GetLength(1)];
+            for (int i = 0; i < Transposed.GetLength(0); i++)
             {
-                for (int j = 0; j < Tranct.GetLength(1); j++)
+                for (int j = 0; j < Transposed.GetLength(1); j++)
                 {
-                    Tranct[i, j] = Matr[j, i];
+                    Transposed[i, j] = Matr[j, i];
                 }
             }
-            for (int i = 0; i < Tranct.GetLength(0); i++)
+            for (int i = 0; i < Transposed.GetLength(0); i++)
             {
-                for (int j = 0; j < Tranct.GetLength(1); j++)
+                for (int j = 0; j < Transposed.GetLength(1); j++)
                 {
-                    Matr[i, j] = Tranct[i, j];
+                    Matr[i, j] = Transposed[i, j];
                 }
             }
         }
@@ -539,16 +538,16 @@ public class GameControl : MonoBehaviour
     /// </summary>
     private void Other(int[,] Matr)
     {
-        int num = Random.Range(1, 4);
+        int layout = Random.Range(1, 4);
         for(int i = 0; i < Matr.GetLength(0) - 1; i++)
         {
             for (int j = 0; j < Matr.GetLength(1) - 1; j++)
             {
-                if (num == 1 && i % 2 == 0 && j % 2 == 0)
+                if (layout == 1 && i % 2 == 0 && j % 2 == 0)
                 {
                     Matr[i, j] = 1;
                 }
-                else if (num == 2)
+                else if (layout == 2)
                 {
                     if (i % 2 == 0 && j % 2 == 0)
                     {
@@ -566,7 +565,7 @@ public class GameControl : MonoBehaviour
                         }
                     }
                 }
-                else if (num == 3)
+                else if (layout == 3)
                 {
                     if (Random.Range(1, 3) == 1)
                     {
@@ -583,24 +582,24 @@ public class GameControl : MonoBehaviour
         }
 
         //Results
-        if (num == 3)
+        if (layout == 3)
         {
             for(int i = 2; i < Matr.GetLength(0) - 2; i++ )
             {
                 for (int j = 2; j < Matr.GetLength(1) - 2; j++)
                 {
-                    int numb = 0;
+                    int walls = 0;
                     if (Matr[i - 1, j] == 1)
-                    numb++;
+                    walls++;
                     if (Matr[i, j - 1] == 1)
-                    numb++;
+                    walls++;
                     if (Matr[i + 1, j] == 1)
-                    numb++;
+                    walls++;
                     if (Matr[i, j + 1] == 1)
-                    numb++;
+                    walls++;
                     // Splits junctions where three or more walls meet, so strips cannot seal off a
                     // cell.
-                    if (numb >= 3)
+                    if (walls >= 3)
                     {
                         if (Random.Range(1,3) == 1)
                         {
@@ -618,7 +617,7 @@ public class GameControl : MonoBehaviour
         }
         // Opens two cells beside the centre, (7,6) and (7,8) or (6,7) and (8,7), so the middle is
         // reachable.
-        if (num == 2)
+        if (layout == 2)
         {
             int half = Matr.GetLength(0) / 2;
             int halfy = Matr.GetLength(1) / 2;
